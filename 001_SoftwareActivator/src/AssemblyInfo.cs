@@ -1,0 +1,8 @@
+#region Using directives
+
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+#endregion
+
+[assembly: AssemblyVersion("1.0.0.0")]
