@@ -26,7 +26,7 @@ namespace PriteNor {
         #endregion
 
         #region Instance Members
-        TelveNor application;
+        ImagineApplication application;
         ManualActivation manualActivate;
         ManualDeactivationForm manualDeactivate;
         Activation activation;
@@ -174,7 +174,7 @@ namespace PriteNor {
         /// Manual activation calls back here. MakeActivaitonOpaque makes this form visible again,
         /// and on success AugmentSystemLevelRegistry runs, so both paths finish the same way.
         /// </summary>
-        public ActivationForm(TelveNor app) {
+        public ActivationForm(ImagineApplication app) {
             InitializeComponent();
             this.application = app;
             this.activation = new Activation(this.application);
@@ -215,12 +215,12 @@ namespace PriteNor {
         public void AutoActivateTheProgram(string serialNumber) {
             try {
                 if (!this.activation.CheckForInternetConnectivity()) {
-                    String message = String.Format("{0} could not establish a connection to Brightfield Media's activation server\nPlease verify internet connectivity or use the manual activation option", TelveNors.ApplicationTitle(application));
+                    String message = String.Format("{0} could not establish a connection to Brightfield Media's activation server\nPlease verify internet connectivity or use the manual activation option", ImagineApplications.ApplicationTitle(application));
                     MessageBox.Show(message);
                     return;
                 }
                 if (!this.activation.CheckDatabaseForSerialNumber(serialNumber)) {
-                    string msg = String.Format("Brightfield Media has no record of {0} serial number {1}", TelveNors.ApplicationTitle(application), this.textBoxSerialNumber.Text);
+                    string msg = String.Format("Brightfield Media has no record of {0} serial number {1}", ImagineApplications.ApplicationTitle(application), this.textBoxSerialNumber.Text);
                     MessageBox.Show(String.Format("{0}\nCall Brightfield Media at 1-555-010-0199 (M-F 9-5) or email support@brightfield.example for help.",msg));
                     return;
                 }
@@ -260,7 +260,7 @@ namespace PriteNor {
             }
 
             if (this.activation.EmbeddInformationInImage(imagePath, serialNumber)) {
-                string message = String.Format("Successfully Activated.  Please restart {0}", TelveNors.ApplicationTitle(application));
+                string message = String.Format("Successfully Activated.  Please restart {0}", ImagineApplications.ApplicationTitle(application));
                 MessageBox.Show(message);
                 this.wasActivated = true;
 
@@ -276,7 +276,7 @@ namespace PriteNor {
 
             bool attemptManual = false;
             if (!this.activation.CheckForInternetConnectivity()) {
-                String message = String.Format("{0} could not establish a connection to Brightfield Media's activation server\nPlease verify internet connectivity or use the manual deactivation option", TelveNors.ApplicationTitle(application));
+                String message = String.Format("{0} could not establish a connection to Brightfield Media's activation server\nPlease verify internet connectivity or use the manual deactivation option", ImagineApplications.ApplicationTitle(application));
                 MessageBox.Show(message);
                 attemptManual = true;
             }
@@ -288,7 +288,7 @@ namespace PriteNor {
                     MessageBox.Show(String.Format("Successfull deactivation of {0}", serialNumber));
                     Application.Exit();
                 } else {
-                    MessageBox.Show(String.Format("{0} failed to deactivate in the Brightfield Media activation server.\nPlease try a manual deactivate.", TelveNors.ApplicationTitle(application)));
+                    MessageBox.Show(String.Format("{0} failed to deactivate in the Brightfield Media activation server.\nPlease try a manual deactivate.", ImagineApplications.ApplicationTitle(application)));
                     attemptManual = true;
                 }
             }
@@ -301,7 +301,7 @@ namespace PriteNor {
         }
         public void ManualDeactivateTheProgram() {
             this.activation.DeactivateApplication(application,true);
-            MessageBox.Show(String.Format("Successfull deactivation of: {0}", TelveNors.ApplicationTitle(application)));
+            MessageBox.Show(String.Format("Successfull deactivation of: {0}", ImagineApplications.ApplicationTitle(application)));
             Application.Exit();
         }
         #endregion
@@ -313,16 +313,16 @@ namespace PriteNor {
         /// </summary>
         public void CheckForUpdates() {
             if (!this.activation.CheckForInternetConnectivity()) {
-                MessageBox.Show(String.Format("{0} could not access the activation server.\nPlease be sure there is an active internet connection.", TelveNors.ApplicationTitle(application)), "Update Failure", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(String.Format("{0} could not access the activation server.\nPlease be sure there is an active internet connection.", ImagineApplications.ApplicationTitle(application)), "Update Failure", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             if (!this.activation.UpdatesAvailableForApplication(this.application)) {
-                MessageBox.Show(String.Format("You already have the most current version of {0} ({1})", TelveNors.ApplicationTitle(application), Application.ProductVersion.ToString()));
+                MessageBox.Show(String.Format("You already have the most current version of {0} ({1})", ImagineApplications.ApplicationTitle(application), Application.ProductVersion.ToString()));
                 return;
             }
             DialogResult result = MessageBox.Show(String.Format("A newer version ({0}) is available at http://brightfield.example/ \nWould you like to update?", activation.CurrentVersionForApplication(this.application)), "Update Available", MessageBoxButtons.YesNo);
             if (result == DialogResult.Yes) {
-                Process.Start(TelveNors.DownloadPageUrl(application));
+                Process.Start(ImagineApplications.DownloadPageUrl(application));
             }
         }
         #endregion
@@ -401,7 +401,7 @@ namespace PriteNor {
         /// </summary>
         private void buttonManual_Click(object sender, EventArgs e) {
             this.manualActivate.serialNumber = this.textBoxSerialNumber.Text;
-            this.manualActivate.registryLocation = TelveNors.RegistryLocation(application);
+            this.manualActivate.registryLocation = ImagineApplications.RegistryLocation(application);
             this.manualActivate.Show();
             this.Opacity = 0.0;
 

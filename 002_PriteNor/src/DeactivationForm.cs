@@ -16,7 +16,7 @@ namespace PriteNor {
         #endregion
 
         #region Instance Members
-        private TelveNor application;
+        private ImagineApplication application;
         private ManualDeactivationForm manualDeactivate;
         private Activation activation;
         #endregion
@@ -74,7 +74,7 @@ namespace PriteNor {
         /// BogusNumber, no serial was found and the manual form is shown. Otherwise online
         /// deactivation starts at once.
         /// </summary>
-        public DeactivationForm(TelveNor app) {
+        public DeactivationForm(ImagineApplication app) {
             InitializeComponent();
             this.application = app;
 
@@ -85,7 +85,7 @@ namespace PriteNor {
             // proceed.
             this.manualDeactivate.proccedWithDeactivateFunction = new ManualDeactivationForm.ProceedWithDeactivate(this.ManualDeactivateTheProgram);
 
-            this.labelMessage.Text = String.Format("Deactivating {0}.\nPlease be patient", TelveNors.ApplicationTitle(app));
+            this.labelMessage.Text = String.Format("Deactivating {0}.\nPlease be patient", ImagineApplications.ApplicationTitle(app));
 
             string serialNumber = this.activation.HiddenSerialNumber();
             if (serialNumber.Equals(this.activation.BogusNumber())) {
@@ -102,7 +102,7 @@ namespace PriteNor {
         /// <summary>
         /// Building the form runs the whole deactivation. This method never shows the instance.
         /// </summary>
-        public static void DeactivateProgram(TelveNor app) {
+        public static void DeactivateProgram(ImagineApplication app) {
             DeactivationForm deactivate = new DeactivationForm(app);
         }
         #endregion
@@ -114,7 +114,7 @@ namespace PriteNor {
         /// </summary>
         public void ManualDeactivateTheProgram() {
             this.activation.DeactivateApplication(application,true);
-            MessageBox.Show(String.Format("Successfull deactivation of: {0}", TelveNors.ApplicationTitle(application)));
+            MessageBox.Show(String.Format("Successfull deactivation of: {0}", ImagineApplications.ApplicationTitle(application)));
             Application.Exit();
         }
 
@@ -131,7 +131,7 @@ namespace PriteNor {
 
             bool attemptManual = false;
             if (!this.activation.CheckForInternetConnectivity()) {
-                String message = String.Format("{0} could not establish a connection to Brightfield Media's activation server\nPlease verify internet connectivity or use the manual deactivation option", TelveNors.ApplicationTitle(application));
+                String message = String.Format("{0} could not establish a connection to Brightfield Media's activation server\nPlease verify internet connectivity or use the manual deactivation option", ImagineApplications.ApplicationTitle(application));
                 MessageBox.Show(message);
                 attemptManual = true;
             }
@@ -144,7 +144,7 @@ namespace PriteNor {
                     MessageBox.Show(String.Format("Successfull deactivation of {0}", serialNumber));
                     Application.Exit();
                 } else {
-                    MessageBox.Show(String.Format("{0} failed to deactivate in the Brightfield Media activation server.\nPlease try a manual deactivate.", TelveNors.ApplicationTitle(application)));
+                    MessageBox.Show(String.Format("{0} failed to deactivate in the Brightfield Media activation server.\nPlease try a manual deactivate.", ImagineApplications.ApplicationTitle(application)));
                     attemptManual = true;
                 }
             }

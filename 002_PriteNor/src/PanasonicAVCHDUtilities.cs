@@ -25,7 +25,7 @@ namespace PriteNor {
             String timecode = "00:00:00:00";//default return value
 
             try {
-                String xmlFilePath = String.Format(@"{0}\{1}.xml", TelveNors.MyDocumentsPathForApplication(TelveNor.UNDEFINED), clipFile.Name);
+                String xmlFilePath = String.Format(@"{0}\{1}.xml", ImagineApplications.MyDocumentsPathForApplication(ImagineApplication.UNDEFINED), clipFile.Name);
                 xmlFilePath = FileUtilities.CreateUniqueFilePathForPath(xmlFilePath);
                 Byte[] bytes = FileUtilities.BytesForFile(clipFile.FullName);
                 int count = bytes.Count();
