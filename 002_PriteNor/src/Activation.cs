@@ -816,8 +816,8 @@ namespace PriteNor
         {
             //Find the activation image path
             string appPath = Application.ExecutablePath;
-            string folderPath = appPath.Remove(appPath.LastIndexOf("\\"));
-            string imagePath = string.Format("{0}\\{1}", folderPath, dataPicture);
+            string folderPath = appPath.Remove(appPath.LastIndexOfAny(new char[] { '\\', '/' }));
+            string imagePath = Path.Combine(folderPath, dataPicture);
 
             return imagePath;
         }

@@ -375,7 +375,10 @@ namespace PriteNor {
         /// Closing this dialog ends the whole application, so the Close button quits.
         /// </summary>
         private void ActivationForm_FormClosing(object sender, FormClosingEventArgs e) {
-            Application.Exit();
+            // Application.Exit closes this form again; under Mono that would recurse without end.
+            if (e.CloseReason != CloseReason.ApplicationExitCall) {
+                Application.Exit();
+            }
         }
         private void buttonClose_Click(object sender, EventArgs e) {
             this.Close();

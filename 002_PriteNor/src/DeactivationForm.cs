@@ -91,7 +91,7 @@ namespace PriteNor {
             if (serialNumber.Equals(this.activation.BogusNumber())) {
                 //can't find a serial number.
                 //present form to do manual deactivation
-                this.manualDeactivate.Show();
+                this.manualDeactivate.ShowDialog();
             } else {
                 //deactivate using the hidden serialnumber
                 this.AutoDeactivateTheProgram(serialNumber);
