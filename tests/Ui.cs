@@ -15,6 +15,11 @@ namespace Tests
     /// </summary>
     static class Ui
     {
+        /// <summary>
+        /// The button that message boxes are answered with where they have it; others are closed.
+        /// </summary>
+        public static DialogResult Answer = DialogResult.No;
+
         public static List<string> Drive(Action start, params Action[] steps)
         {
             var messages = new List<string>();
@@ -25,11 +30,21 @@ namespace Tests
             System.Threading.ThreadExceptionEventHandler onError = (s, e) => failure = e.Exception;
             timer.Tick += (s, e) =>
             {
+                if (Environment.GetEnvironmentVariable("UI_TRACE") != null) Console.Error.WriteLine("tick " + next + " " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + f.Visible)));
                 Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
                 if (box != null)
                 {
                     messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                    box.Close();
+                    var buttons = (Button[])box.GetType().GetField("buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    Button answer = buttons.FirstOrDefault(b => b != null && b.Text.Replace("&", "") == Answer.ToString());
+                    if (answer != null)
+                    {
+                        answer.PerformClick();
+                    }
+                    else
+                    {
+                        box.Close();
+                    }
                 }
                 else if (next < steps.Length && !scheduled)
                 {
@@ -65,7 +80,10 @@ namespace Tests
                 }
             };
             Application.ThreadException += onError;
-            Application.DoEvents(); // takes the quit message that an earlier Application.Exit left behind
+            for (int i = 0; i < 5; i++)
+            {
+                Application.DoEvents(); // takes the quit messages that an earlier Application.Exit left behind
+            }
             timer.Start();
             try
             {
@@ -75,6 +93,12 @@ namespace Tests
             {
                 timer.Dispose();
                 Application.ThreadException -= onError;
+                // The windows that a program leaves open end with its process; here they end with the test.
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    form.Dispose();
+                }
+                Answer = DialogResult.No;
             }
             if (failure != null)
             {
@@ -90,6 +114,25 @@ namespace Tests
 
         public static void Click(Control parent, string name) => Find<Button>(parent, name).PerformClick();
 
-        public static void RunProgram(string assembly, params string[] args) => Assembly.Load(assembly).EntryPoint.Invoke(null, new object[] { args });
+        /// <summary>
+        /// Runs a main window as ShotPut's Program.Main does, so that an Application.Exit from a modal
+        /// dialog ends the loop under Mono too.
+        /// </summary>
+        public static void Run(Form main)
+        {
+            var context = new ApplicationContext(main);
+            main.Disposed += (sender, e) => context.MainForm = null;
+            Application.Run(context);
+        }
+
+        public static void RaiseEvent(Control control, string onEvent, EventArgs e) => control.GetType().GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+
+        public static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        public static void RunProgram(string assembly, params string[] args)
+        {
+            MethodInfo main = Assembly.Load(assembly).EntryPoint;
+            main.Invoke(null, main.GetParameters().Length == 0 ? null : new object[] { args });
+        }
     }
 }
