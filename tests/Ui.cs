@@ -30,7 +30,6 @@ namespace Tests
             System.Threading.ThreadExceptionEventHandler onError = (s, e) => failure = e.Exception;
             timer.Tick += (s, e) =>
             {
-                if (Environment.GetEnvironmentVariable("UI_TRACE") != null) Console.Error.WriteLine("tick " + next + " " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + f.Visible)));
                 Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
                 if (box != null)
                 {
