@@ -286,10 +286,18 @@ namespace Tests
         [Fact]
         public void AnOffloadFailsWithoutRoomOrAWritableDestination()
         {
-            var done = new CountdownEvent(2);
+            var done = new CountdownEvent(3);
             var full = new OffloadInstance(card, dest1) { sufficientSpaceFunction = instance => false, reportVerificationFunction = instance => done.Signal() };
             var locked = new OffloadInstance(card, Path.Combine(folder, "missing")) { reportVerificationFunction = instance => done.Signal() };
-            foreach (OffloadInstance instance in new[] { full, locked })
+            // Its files can't be copied, as its folder would be below a file; only Offload() reports the end.
+            int endReports = 0, endReportsBeforeVerification = -1;
+            var failing = new OffloadInstance(card, dest1)
+            {
+                FullOffloadPath = new DirectoryInfo(Path.Combine(card, "INFO.TXT")),
+                updateProgressFunction = instance => endReports += instance.processingTaskIsOver() ? 1 : 0,
+                reportVerificationFunction = instance => { endReportsBeforeVerification = endReports; done.Signal(); }
+            };
+            foreach (OffloadInstance instance in new[] { full, locked, failing })
             {
                 instance.createWorkerThread();
                 instance.Status = OffloadStatus.IN_PROCESS;

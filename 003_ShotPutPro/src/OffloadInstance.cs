@@ -220,15 +220,25 @@ namespace ShotPut_Pro
                     this.Status = OffloadStatus.FAILED;
                 }
 
-                this.Report(this.updateProgressFunction);
+                this.Report(this.updateProgressFunction, true);
             }
         }
 
-        private void Report(Delegate function)
+        /// <summary>
+        /// Sends a report to the thread that began the offload; a worker's report only while the offload is
+        /// in process there, as Offload() alone reports the end.
+        /// </summary>
+        private void Report(Delegate function, bool onlyInProcess = false)
         {
             if (function != null)
             {
-                this.reportContext.Send(state => function.DynamicInvoke(this), null);
+                this.reportContext.Send(state =>
+                {
+                    if (!onlyInProcess || this.Status == OffloadStatus.IN_PROCESS)
+                    {
+                        function.DynamicInvoke(this);
+                    }
+                }, null);
             }
         }
 
