@@ -225,24 +225,35 @@ namespace Tests
         [Fact]
         public void CancelStopsAnOffloadAndClearQueueRemovesTheRowsNotInProcess()
         {
+            // The slow card's one file is a pipe: its copy waits until another process writes to it.
+            string slow = Directory.CreateDirectory(Path.Combine(folder, "slow")).FullName;
+            System.Diagnostics.Process.Start("mkfifo", Path.Combine(slow, "A003.MOV")).WaitForExit();
             var main = new ShotPut_Controller(true);
             string canceled = null;
             int[] rows = new int[2];
+            bool detailsShown = true;
+            string[] statuses = null;
             Ui.Drive(() => Ui.Run(main),
-                () => Drop(main, card),
-                () => Details(main, 0),
-                () => Ui.Click(Ui.Open<FormOffloadDetails>(), "buttonCancel"),
-                () => canceled = Ui.Find<Label>(Ui.Open<FormOffloadDetails>(), "labelStatus").Text,
-                () => Toolbar(main, "toolStripButtonStop"),
+                () => Drop(main, slow),
                 () => Begin(main),
                 () => Drop(main, card),
+                () => Details(main, 2),
+                () => Ui.Click(Ui.Open<FormOffloadDetails>(), "buttonCancel"),
+                () => canceled = Ui.Find<Label>(Ui.Open<FormOffloadDetails>(), "labelStatus").Text,
                 () => rows[0] = Queue(main).Rows.Count,
                 () => Toolbar(main, "toolStripButtonClearQueue"),
                 () => rows[1] = Queue(main).Rows.Count,
+                () => detailsShown = Ui.Field<FormOffloadDetails>(main, "offloadWindow").Visible,
+                () => Toolbar(main, "toolStripButtonStop"),
+                () => System.Diagnostics.Process.Start("sh", "-c 'echo clip three > " + Path.Combine(slow, "A003.MOV") + "'"),
+                () => WaitUntilOver(main),
+                () => statuses = Statuses(main),
                 main.Close);
             Assert.Equal("Canceled", canceled);
-            Assert.Empty(Directory.GetDirectories(dest1).Concat(Directory.GetDirectories(dest2)));
-            Assert.Equal(new[] { 4, 0 }, rows);
+            Assert.Equal(new[] { 4, 2 }, rows);
+            Assert.False(detailsShown);
+            Assert.Equal(new[] { "Canceled", "Canceled" }, statuses);
+            Assert.False(Directory.Exists(Path.Combine(dest1, "card")) || Directory.Exists(Path.Combine(dest2, "card")));
         }
 
         [Fact]
@@ -308,6 +319,8 @@ namespace Tests
             Assert.Contains("Insufficient space", full.Log);
             Assert.Equal(OffloadStatus.FAILED, locked.Status);
             Assert.Equal(new[] { "Waiting", "Waiting", "Waiting" }, locked.AllFiles.Select(f => f.State));
+            Assert.Equal(OffloadStatus.FAILED, failing.Status);
+            Assert.Equal(0, endReportsBeforeVerification);
         }
     }
 }

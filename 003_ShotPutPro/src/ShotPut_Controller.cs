@@ -472,6 +472,9 @@ namespace ShotPut_Pro
 
             lock (this.listOffloadInstances)
             {
+                // The offload shown in the details window, followed to its new row
+                OffloadInstance viewedInstance = this.viewedIndex < 0 ? null : this.listOffloadInstances[this.viewedIndex];
+
                 try
                 {
                     for (int index = indexCandidates.Count - 1; index >= 0; index--)
@@ -483,9 +486,20 @@ namespace ShotPut_Pro
                 {
                     ;
                 }
+
+                if (viewedInstance != null)
+                {
+                    this.viewedIndex = this.listOffloadInstances.IndexOf(viewedInstance);
+
+                    if (this.viewedIndex < 0)
+                    {
+                        this.offloadWindow.Hide();
+                        this.OffloadWindowWasClosed();
+                    }
+                }
             }
 
-            this.RedrawOffloadQueue();
+            this.PopulateOffloadQueue();
         }
 
         public List<int> InstanceIndexCandidatesForRemoval()
