@@ -33,7 +33,8 @@ namespace ShotPut_Pro
         public Offload_Conventions Convention { get; private set; }
 
         /// <summary>
-        /// The source folder's name, or the volume label for a drive root; or the base name and the number.
+        /// The source folder's name, or the volume label for a drive root (the drive's name when it has none);
+        /// or the base name and the number.
         /// </summary>
         public string FolderNameForSource(DirectoryInfo source)
         {
@@ -41,7 +42,12 @@ namespace ShotPut_Pro
             {
                 return String.Format("{0}{1}", this.baseName, this.number);
             }
-            return source.Parent == null ? new DriveInfo(source.FullName).VolumeLabel : source.Name;
+            if (source.Parent != null)
+            {
+                return source.Name;
+            }
+            DriveInfo drive = new DriveInfo(source.FullName);
+            return String.IsNullOrEmpty(drive.VolumeLabel) ? drive.Name : drive.VolumeLabel;
         }
     }
 
