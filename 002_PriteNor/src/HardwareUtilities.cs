@@ -7,15 +7,16 @@ namespace PriteNor
     public class HardwareUtilities
     {
         /// <summary>
-        /// The MAC address of the first up, non-loopback network interface, as a decimal number.
+        /// The MAC address of the first non-loopback network interface that has one, up or not, as a decimal number.
         /// </summary>
         public static string FindMACAddress()
         {
             foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
             {
-                if (nic.OperationalStatus == OperationalStatus.Up && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                string address = nic.GetPhysicalAddress().ToString();
+                if (address != "" && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback)
                 {
-                    return Convert.ToInt64(nic.GetPhysicalAddress().ToString(), 16).ToString();
+                    return Convert.ToInt64(address, 16).ToString();
                 }
             }
             return "0";
