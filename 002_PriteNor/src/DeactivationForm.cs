@@ -127,6 +127,7 @@ namespace PriteNor {
             if (!Activation.CheckForAdministrativePrivledges()) {
                 this.activation.ShowInsufficientPermissionsMessage(true);
                 Application.Exit();
+                return;
             }
 
             bool attemptManual = false;
