@@ -493,8 +493,7 @@ namespace ShotPut_Pro
 
                     if (this.viewedIndex < 0)
                     {
-                        this.offloadWindow.Hide();
-                        this.OffloadWindowWasClosed();
+                        this.offloadWindow.Close();
                     }
                 }
             }
