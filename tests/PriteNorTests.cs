@@ -82,6 +82,11 @@ namespace Tests
             return new FileInfo(path);
         }
 
+        /// <summary>
+        /// Opens the file for this process alone, which fails while a stream that the code left open holds it.
+        /// </summary>
+        static void AssertReleased(FileInfo file) => File.Open(file.FullName, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+
         const string JvcXml = @"<Root>
   <VideoFormat><A/><Rate x=""1"" rate=""29.97p""/></VideoFormat>
   <MetaData><Base umid=""060A2B34""/><B/><C/><D/><Timecode start=""01023015"" base=""30"" drop=""{0}""/></MetaData>
@@ -115,6 +120,7 @@ namespace Tests
             Assert.Equal(card + @"CLIPINF\00001.CPI", AVCHDUtilities.FindAVCHDClipFile(new FileInfo(card + @"STREAM\00001.MTS")).FullName);
             Assert.Null(AVCHDUtilities.FindAVCHDClipFile(new FileInfo(card + @"STREAM\00001.MOV")));
             Assert.Equal("01:12:30:15", PanasonicAVCHDUtilities.StartTimeCodeFromVideoFile(new FileInfo(card + @"STREAM\00001.MTS")));
+            AssertReleased(new FileInfo(card + @"CLIPINF\00001.CPI"));
             Assert.Equal("00:00:00:00", PanasonicAVCHDUtilities.StartTimeCodeFromVideoFile(new FileInfo(card + @"STREAM\00002.MTS")));
             Assert.Equal("00:00:00:00", PanasonicAVCHDUtilities.StartTimeCodeFromVideoFile(new FileInfo(Path.Combine(folder, "00001.MTS"))));
         }
@@ -144,8 +150,10 @@ namespace Tests
             FileInfo file = Write("doc.xml", "<Root><ClipA>1</ClipA><Other><ClipInfo a=\"1\">2</ClipInfo></Other><ClipB>3</ClipB></Root>");
             Assert.Equal("ClipB", XmlUtilities.FindXmlTagNode(file, "Clip").Name);
             Assert.Null(XmlUtilities.FindXmlTagNode(file, "Missing"));
+            AssertReleased(file);
             Assert.Equal("2", XmlUtilities.FindXmlTagInnerText(file, "ClipInfo"));
             Assert.Null(XmlUtilities.FindXmlTagInnerText(file, "Missing"));
+            AssertReleased(file);
 
             var loaded = new XmlDocument();
             loaded.Load(file.FullName);
@@ -160,6 +168,9 @@ namespace Tests
             Assert.Equal(Path.Combine(folder, "g.png"), FileUtilities.CreateUniqueFilePathForPath(Path.Combine(folder, "g.png")));
             Assert.Equal(folder + @"\f-2.png", FileUtilities.CreateUniqueFilePathForPath(file.FullName));
             Assert.Equal("f", FileUtilities.FileNameSansFileExtension(file));
+            FileInfo readme = Write("README", "");
+            Assert.Equal(folder + @"\README-2", FileUtilities.CreateUniqueFilePathForPath(readme.FullName));
+            Assert.Equal("README", FileUtilities.FileNameSansFileExtension(readme));
             Assert.Equal(@"/a\ b", FileUtilities.EscapeFilePath("/a b"));
             Assert.Equal(1, FileUtilities.ComparePathsByLength("/tmp/a/f", "/tmp/b"));
             Assert.Equal(-1, FileUtilities.ComparePathsByLength("/tmp/a", "/tmp/b"));

@@ -19,6 +19,9 @@ namespace PriteNor {
                 foreach (String root in rootFolders) {
                     Directory.Delete(root, true);
                 }
+                foreach (String file in Directory.GetFiles(drive.Name)) {
+                    File.Delete(file);
+                }
 
             } catch {
                 return false;
@@ -48,28 +51,29 @@ namespace PriteNor {
         /// </summary>
         public static bool CreateAVCHDXmlFromClipFileAtLocation(FileInfo clipFile, String outputLocation) {
             try {
-                Process myProcess = new Process();
+                using (Process myProcess = new Process()) {
 
 
-                String clipPath = FileUtilities.EscapeFilePath(clipFile.FullName);
-                String xmlPath = FileUtilities.EscapeFilePath(outputLocation);
-                String args = String.Format("{0} {1}", clipPath, xmlPath);
-                ProcessStartInfo info = new ProcessStartInfo("AVCHDReader", args);
-                info.CreateNoWindow = true;
-                info.UseShellExecute = false;
-                myProcess.StartInfo = info;
+                    String clipPath = FileUtilities.EscapeFilePath(clipFile.FullName);
+                    String xmlPath = FileUtilities.EscapeFilePath(outputLocation);
+                    String args = String.Format("{0} {1}", clipPath, xmlPath);
+                    ProcessStartInfo info = new ProcessStartInfo("AVCHDReader", args);
+                    info.CreateNoWindow = true;
+                    info.UseShellExecute = false;
+                    myProcess.StartInfo = info;
 
-                myProcess.StartInfo.RedirectStandardOutput = true;
+                    myProcess.StartInfo.RedirectStandardOutput = true;
 
-                myProcess.StartInfo.FileName = "AVCHDReader";
+                    myProcess.StartInfo.FileName = "AVCHDReader";
 
-                myProcess.Start();
-                // Output is drained before WaitForExit; waiting first could block once the
-                // redirected pipe fills.
-                myProcess.StandardOutput.ReadToEnd();
-                myProcess.WaitForExit();
-                if (File.Exists(outputLocation)) {
-                    return true;
+                    myProcess.Start();
+                    // Output is drained before WaitForExit; waiting first could block once the
+                    // redirected pipe fills.
+                    myProcess.StandardOutput.ReadToEnd();
+                    myProcess.WaitForExit();
+                    if (File.Exists(outputLocation)) {
+                        return true;
+                    }
                 }
             } catch {
             }

@@ -23,7 +23,7 @@ namespace PriteNor
         public static string FileNameSansFileExtension(FileInfo file)
         {
             string fileName = file.Name;
-            fileName = fileName.Replace(file.Extension, "");
+            fileName = Path.GetFileNameWithoutExtension(fileName);
             return fileName;
         }
 
@@ -53,9 +53,11 @@ namespace PriteNor
         {
             byte[] buff = null;
             FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-            BinaryReader br = new BinaryReader(fs);
-            long numBytes = new FileInfo(filePath).Length;
-            buff = br.ReadBytes((int)numBytes);
+            using (BinaryReader br = new BinaryReader(fs))
+            {
+                long numBytes = new FileInfo(filePath).Length;
+                buff = br.ReadBytes((int)numBytes);
+            }
             return buff;
         }
 
@@ -81,7 +83,7 @@ namespace PriteNor
             //This will go through the byte array, chunk by chunk, to see if the is a pattern.
             for (int i = 0; i < bytes.Count(); i++)
             {
-                if (i + patternLength >= bytes.Count())
+                if (i + patternLength > bytes.Count())
                 {
                     break;
                 }
@@ -150,7 +152,7 @@ namespace PriteNor
             //For each of the letters in the string:
             for (int i = 0; i < masterString.Length; i++)
             {
-                if (i + substringLength >= masterString.Length)
+                if (i + substringLength > masterString.Length)
                 {
                     break;
                 }
@@ -227,7 +229,7 @@ namespace PriteNor
             string directory = info.Directory.FullName;
             string fileName = info.Name;
             string extension = info.Extension;
-            fileName = fileName.Replace(extension, "");
+            fileName = Path.GetFileNameWithoutExtension(fileName);
 
             //Start appending "-x" (where x is a number) to the file until we find a file that doesnt exist
             //For example:
@@ -237,7 +239,7 @@ namespace PriteNor
             while (File.Exists(filePath))
             {
                 filePath = string.Format("{0}\\{1}-{2}", directory, fileName, i);
-                if (!extension.Equals(fileName))
+                if (extension.Length > 0 && !extension.Equals(fileName))
                 {
                     if (extension[0] == '.')
                     {

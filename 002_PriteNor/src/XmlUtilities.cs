@@ -70,7 +70,9 @@ namespace PriteNor {
                 FileStream stream = new FileStream(xmlFile.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 XmlDocument metaData = new XmlDocument();
                 metaData.XmlResolver = null;
-                metaData.Load(stream);
+                using (stream) {
+                    metaData.Load(stream);
+                }
 
                 XmlNode foundNode = null;
 
@@ -101,7 +103,9 @@ namespace PriteNor {
 
                 XmlDocument metaData = new XmlDocument();
                 metaData.XmlResolver = null;
-                metaData.Load(stream);
+                using (stream) {
+                    metaData.Load(stream);
+                }
 
                 XmlNodeList nodes = metaData.GetElementsByTagName(xmlTag);
                 XmlNode node = nodes[0];
