@@ -169,7 +169,7 @@ namespace ShotPut_Pro
             {
                 int index = 0;
 
-                Image icon = Image.FromFile("win_icon1.tif");
+                Image icon = null;
 
                 if (drive.DriveType.Equals(DriveType.Removable))
                 {
@@ -289,7 +289,10 @@ namespace ShotPut_Pro
                 nextInstance.reportVerificationFunction = new OffloadInstance.ReportVerificationComplete(this.InstanceWasVerified);
                 nextInstance.updateProgressFunction = new OffloadInstance.UpdateOffloadProgress(this.invokeOffloadConfiguration);
                 nextInstance.sufficientSpaceFunction = new OffloadInstance.SufficientOffloadSpace(this.InstanceCanBeOffloaded);
-                this.listOffloadInstances.Add(nextInstance);
+                lock (this.listOffloadInstances)
+                {
+                    this.listOffloadInstances.Add(nextInstance);
+                }
             }
 
             this.PopulateOffloadQueue();
@@ -326,7 +329,7 @@ namespace ShotPut_Pro
                 }
                 catch
                 {
-                    ;
+                    return false;
                 }
             }
 
@@ -378,7 +381,7 @@ namespace ShotPut_Pro
             }
             catch
             {
-                ;
+                return false;
             }
 
             return true;
