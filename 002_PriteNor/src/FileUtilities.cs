@@ -229,7 +229,7 @@ namespace PriteNor
             string directory = info.Directory.FullName;
             string fileName = info.Name;
             string extension = info.Extension;
-            fileName = Path.GetFileNameWithoutExtension(fileName);
+            fileName = FileNameSansFileExtension(info);
 
             //Start appending "-x" (where x is a number) to the file until we find a file that doesnt exist
             //For example:
