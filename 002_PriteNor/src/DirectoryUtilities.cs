@@ -114,7 +114,7 @@ namespace PriteNor
         /// </returns>
         public static bool validFatDirectoryAscii(int asciiNum)
         {
-            if ((int)(asciiNum / 32) == 0)
+            if (asciiNum / 32 == 0)
                 return false;
             switch (asciiNum)
             {

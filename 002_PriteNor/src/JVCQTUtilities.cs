@@ -22,8 +22,7 @@ namespace PriteNor {
             String oldVolumeName = drive.VolumeLabel;
             try {
                 //for some reason, using the drive gets me nothing.  need to rebuild it.
-                DirectoryInfo topLevel = new DirectoryInfo(drive.Name.ToString());
-                DirectoryInfo topLevelFolder = new DirectoryInfo(drive.Name.ToString());
+                DirectoryInfo topLevelFolder = new DirectoryInfo(drive.Name);
                 String[] directories = Directory.GetDirectories(topLevelFolder.FullName, "*", SearchOption.AllDirectories);
                 // Failures on single folders are ignored. A folder already removed with its parent
                 // throws here and is skipped.
@@ -49,7 +48,7 @@ namespace PriteNor {
                     }
 
                 }
-                String[] xmlFiles = Directory.GetFiles(topLevel.FullName, "MEDIAINF.XML", SearchOption.AllDirectories);
+                String[] xmlFiles = Directory.GetFiles(topLevelFolder.FullName, "MEDIAINF.XML", SearchOption.AllDirectories);
                 foreach (String metaPath in xmlFiles) {
                     XmlDocument metaData = new XmlDocument();
                     metaData.XmlResolver = null;

@@ -40,7 +40,7 @@ namespace PriteNor {
                 return returnElement;
             }
             for (int i = 0; i < keys.Count(); i++) {
-                XmlNode keyNode = parentDocument.CreateElement((String)keys[i].ToString());
+                XmlNode keyNode = parentDocument.CreateElement(keys[i].ToString());
                 keyNode.InnerText = obs[i].ToString();
                 returnElement.AppendChild(keyNode);
             }
