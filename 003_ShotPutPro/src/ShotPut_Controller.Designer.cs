@@ -118,7 +118,7 @@ namespace ShotPut_Pro
             this.toolStripButtonSettings.Size = new System.Drawing.Size(53, 55);
             this.toolStripButtonSettings.Text = "Settings";
             this.toolStripButtonSettings.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.toolStripButtonSettings.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.toolStripButtonSettings.Click += new System.EventHandler(this.toolStripButtonSettings_Click);
             // 
             // toolStripButtonBrowse
             // 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -847,9 +846,7 @@ namespace ShotPut_Pro
                 return;
             }
 
-            OffloadInstance displayedInstance = new OffloadInstance();
-
-            displayedInstance = this.listOffloadInstances[instanceIndex];
+            OffloadInstance displayedInstance = this.listOffloadInstances[instanceIndex];
 
             this.offloadWindow.BindDetailsToFileDetails(displayedInstance.AllFiles);
         }
@@ -1095,7 +1092,7 @@ namespace ShotPut_Pro
             MessageBox.Show("Dummy test");
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void toolStripButtonSettings_Click(object sender, EventArgs e)
         {
             this.settingsWindow.Show();
             this.settingsWindow.BringToFront();
@@ -1302,8 +1299,6 @@ namespace ShotPut_Pro
 
             if (testInfo.RowIndex >= 0)
             {
-                DataRowView rowViewValue = (DataRowView)this.dataGridViewDrives.Rows[testInfo.RowIndex].DataBoundItem;
-                
                 string value = (string)this.dataGridViewDrives.Rows[testInfo.RowIndex].Cells[1].Value;
 
                 try
